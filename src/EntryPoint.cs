@@ -57,7 +57,7 @@ namespace Plugin
                 .Enrich.WithProperty("SourceName", Consts.SourceName)
                 .Enrich.WithProperty("ReleaseVersion", Consts.ReleaseVersion)
                 .Enrich.WithProperty("ReleaseType", Consts.ReleaseType)
-                .WriteTo.Http(Consts.ElkUrl)
+                .WriteTo.Http(Consts.ElkUrl, queueLimitBytes: null)
                 .WriteTo.Sentry(item =>
                 {
                     item.Dsn = Consts.SentryDsn;
